@@ -59,17 +59,17 @@ public class ABMoveScript : MonoBehaviour {
 		xDistToB = ax - bx;
 		yDistToB = ay - by;
 
-		// Because the offset points from B to A, a positive startingMagnitudeTowardB places the
-		// object beyond A, away from B, and the toB clamp then snaps it onto B.
-		transform.position = new Vector3(aPoint.transform.position.x + startingMagnitudeTowardB * xDistToB,
-			aPoint.transform.position.y + startingMagnitudeTowardB * yDistToB, aPoint.transform.position.z); //More accurate
+		// The offsets point from B to A, so they are taken away to start that share toward B.
+		transform.position = new Vector3(aPoint.transform.position.x - startingMagnitudeTowardB * xDistToB,
+			aPoint.transform.position.y - startingMagnitudeTowardB * yDistToB, aPoint.transform.position.z); //More accurate
 
 		counter = delayAtA;
 		if (startingMagnitudeTowardB > 0) {
 			state = "toB";
+			counter = (1 - startingMagnitudeTowardB) * travelTime;
 		}
-		// A value of 1 or more skips straight to waiting at B; values between 0 and 1 start
-		// travelling with counter still holding delayAtA.
+		// A value of 1 or more skips straight to waiting at B; values between 0 and 1 travel the
+		// rest of the way in the rest of travelTime.
 		if (startingMagnitudeTowardB >= 1) {	//Starting on point b
 			counter = delayAtB;
 			state = "B";
@@ -196,8 +196,7 @@ public class ABMoveScript : MonoBehaviour {
 		//Adds that magnitude to our angles / path length ?!? magic numbers incoming
 
 		float magOfMove = xDistToB;
-		// The comparison uses signed values, so a large negative y distance does not win over x.
-		if(yDistToB > xDistToB) magOfMove = yDistToB;	//We move bigger so we go slower in rotation to make things more natural, not to mention slower
+		if(Mathf.Abs(yDistToB) > Mathf.Abs(xDistToB)) magOfMove = yDistToB;	//We move bigger so we go slower in rotation to make things more natural, not to mention slower
 
 		//Move mag is currently total dist traveled (+ or -);
 		if(magOfMove < 0) magOfMove *= -1; //now magnitude of move
