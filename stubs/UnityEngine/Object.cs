@@ -69,8 +69,7 @@ namespace UnityEngine {
         public T GetComponentInChildren<T>() {
             T found = GetComponent<T>();
             foreach (Transform child in transform) {
-                if (found != null) break;
-                found = child.GetComponentInChildren<T>();
+                if (found == null) found = child.GetComponentInChildren<T>();
             }
             return found;
         }
