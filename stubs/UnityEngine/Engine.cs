@@ -52,7 +52,7 @@ namespace UnityEngine {
             }
             if (Time.timeScale != 0) {
                 SendAll("FixedUpdate");
-                foreach (Rigidbody2D body in Live().SelectMany(o => o.components.OfType<Rigidbody2D>()).Where(b => !b.isKinematic)) {
+                foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>().Where(b => !b.isKinematic)) {
                     body.velocity += new Vector2(0, -9.81f) * (body.gravityScale * Time.deltaTime);
                     body.position += body.velocity * Time.deltaTime;
                 }
@@ -82,7 +82,7 @@ namespace UnityEngine {
         }
 
         static List<MonoBehaviour> Scripts() {
-            return Live().SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.enabled).ToList();
+            return Object.FindObjectsOfType<MonoBehaviour>().Where(s => s.enabled).ToList();
         }
 
         static void SendAll(string message) {
@@ -103,7 +103,7 @@ namespace UnityEngine {
         /// turn ignored) overlap. The trigger's side hears first; of two triggers, the one made first.
         /// </summary>
         static void Triggers() {
-            List<BoxCollider2D> colliders = Live().SelectMany(o => o.components.OfType<BoxCollider2D>()).Where(c => c.enabled).ToList();
+            List<BoxCollider2D> colliders = Object.FindObjectsOfType<BoxCollider2D>().Where(c => c.enabled).ToList();
             var now = new List<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < colliders.Count; i++) {
                 for (int j = i + 1; j < colliders.Count; j++) {
