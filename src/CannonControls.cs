@@ -35,7 +35,7 @@ public class CannonControls : MonoBehaviour {
     float jiggleStartDelayPercent = 0.25f;  //When we start jiggling
     float miniBeenJigglingFor;
 
-    float beenJigglingForSeconds = -1;  //0 when we start jiggling and positive, otherwise negative
+    float beenJigglingForSeconds;  //0 when we start jiggling, then positive
     bool jigglingCCW = true;
     private int CurrentDirection; //east 0, northeast 1, north 2, nw 3, w 4, sw 5, s 6, se 7
     private bool doesRotate;
@@ -162,6 +162,7 @@ public class CannonControls : MonoBehaviour {
         myRigidbody2D.MoveRotation(CurrentDirection * 45);
         if(isGhosted) { //Initialized as ghosted
             mySpriteRenderer.color = colorGhosted;
+            pivotRenderer.color = pivotWhite;
             myBoxCollider.enabled = false;
         }
 
@@ -379,12 +380,14 @@ public class CannonControls : MonoBehaviour {
             lastGhostSavedTime = Time.time;
             myBoxCollider.enabled = true;
             isGhostingOn = true;
+            isGhostingOff = false;
         }
         else
         {
             lastGhostSavedTime = Time.time;
             myBoxCollider.enabled = false;
             isGhostingOff = true;
+            isGhostingOn = false;
             
         }
         isGhosted = !isGhosted;

@@ -60,8 +60,9 @@ public class CheckPointScript : MonoBehaviour {
         this.transform.position = new Vector3(respawnPosObj.transform.position.x, 
             respawnPosObj.transform.position.y, transform.position.z);  //Go to the respawner
         // The flag makes the cannon skip its entry sound and reset the camera when the player
-        // lands in it.
-        respawnPosObj.GetComponent<CannonControls>().justRespawned = true;
+        // lands in it; before any checkpoint the respawn point is the player, not a cannon.
+        if(respawnPosObj.GetComponent<CannonControls>())
+            respawnPosObj.GetComponent<CannonControls>().justRespawned = true;
         this.transform.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
         masterCannonScript.RestoreCheckpointedState();
     }

@@ -46,10 +46,7 @@ public partial class GameTests {
         CannonControls checkpoint = Level.Cannon("Checkpoint", 0, 0, true), other = Level.Cannon("Other", 0, 10);
         checkpoint.isCheckpoint = true;
         other.isGhosted = true;
-        GameObject hazard = Level.Make("Hazard", 3, 0);
-        hazard.AddComponent<BoxCollider2D>().isTrigger = true;
-        AudioSource hazardSound = hazard.AddComponent<AudioSource>();
-        hazard.AddComponent<HazardScript>();
+        AudioSource hazardSound = Hazard();
         Engine.Step();
         Assert.Same(checkpoint.CheckpointActivationSFX, checkpoint.GetComponent<AudioSource>().clip);
 
@@ -62,6 +59,23 @@ public partial class GameTests {
         Assert.Equal(0, player.transform.position.x, 3);
         Assert.False(checkpoint.isGhosted);
         Assert.True(other.isGhosted);
+
+        // Before any checkpoint the respawn point is the player itself: it stops where it was hit.
+        player = Level.Base(0, 0);
+        Level.Cannon("Ordinary", 0, 0, true);
+        hazardSound = Hazard();
+        Engine.Step();
+        Engine.Click();
+        for (int frame = 0; frame < 50 && !hazardSound.isPlaying; frame++) Engine.Step();
+        Assert.Equal(new Vector2(0, 0), player.GetComponent<Rigidbody2D>().velocity);
+        Assert.InRange(player.transform.position.x, 2, 3);
+    }
+
+    static AudioSource Hazard() {
+        GameObject hazard = Level.Make("Hazard", 3, 0);
+        hazard.AddComponent<BoxCollider2D>().isTrigger = true;
+        hazard.AddComponent<HazardScript>();
+        return hazard.AddComponent<AudioSource>();
     }
 
     [Fact]
