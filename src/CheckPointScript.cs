@@ -61,8 +61,8 @@ public class CheckPointScript : MonoBehaviour {
             respawnPosObj.transform.position.y, transform.position.z);  //Go to the respawner
         // The flag makes the cannon skip its entry sound and reset the camera when the player
         // lands in it; before any checkpoint the respawn point is the player, not a cannon.
-        if(respawnPosObj.GetComponent<CannonControls>())
-            respawnPosObj.GetComponent<CannonControls>().justRespawned = true;
+        CannonControls respawnCannon = respawnPosObj.GetComponent<CannonControls>();
+        if(respawnCannon) respawnCannon.justRespawned = true;
         this.transform.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
         masterCannonScript.RestoreCheckpointedState();
     }
