@@ -26,8 +26,8 @@ public class ABMoveScript : MonoBehaviour {
 	float ay;
 	float bx;
 	float by;
-	float xDistToB;
-	float yDistToB;
+	float xDistFromB;
+	float yDistFromB;
 	float startingAngle;
 	float radius;
 	float currentAngle;
@@ -55,13 +55,13 @@ public class ABMoveScript : MonoBehaviour {
 		ay = aPoint.transform.position.y;
 		bx = bPoint.transform.position.x;
 		by = bPoint.transform.position.y;
-		// These are A minus B, so they point from B toward A, not toward B.
-		xDistToB = ax - bx;
-		yDistToB = ay - by;
+		// A minus B, pointing from B toward A.
+		xDistFromB = ax - bx;
+		yDistFromB = ay - by;
 
 		// The offsets point from B to A, so they are taken away to start that share toward B.
-		transform.position = new Vector3(aPoint.transform.position.x - startingMagnitudeTowardB * xDistToB,
-			aPoint.transform.position.y - startingMagnitudeTowardB * yDistToB, aPoint.transform.position.z); //More accurate
+		transform.position = new Vector3(aPoint.transform.position.x - startingMagnitudeTowardB * xDistFromB,
+			aPoint.transform.position.y - startingMagnitudeTowardB * yDistFromB, aPoint.transform.position.z); //More accurate
 
 		counter = delayAtA;
 		if (startingMagnitudeTowardB > 0) {
@@ -78,10 +78,10 @@ public class ABMoveScript : MonoBehaviour {
 
 		if(orbitMode) {	 //We are in orbit mode, eh? Then set our starting angle and the radius
 			//Radius = dist of x and y
-			radius = Mathf.Sqrt(xDistToB * xDistToB + yDistToB * yDistToB);
+			radius = Mathf.Sqrt(xDistFromB * xDistFromB + yDistFromB * yDistFromB);
 
 			//committing some horrid vector trig atrocities
-			startingAngle = Mathf.Atan2(yDistToB,xDistToB);
+			startingAngle = Mathf.Atan2(yDistFromB,xDistFromB);
 			currentAngle = startingAngle;
 		}
 
@@ -195,8 +195,8 @@ public class ABMoveScript : MonoBehaviour {
 	void DoRotation() { //Called every fixed update
 		//Adds that magnitude to our angles / path length ?!? magic numbers incoming
 
-		float magOfMove = xDistToB;
-		if(Mathf.Abs(yDistToB) > Mathf.Abs(xDistToB)) magOfMove = yDistToB;	//We move bigger so we go slower in rotation to make things more natural, not to mention slower
+		float magOfMove = xDistFromB;
+		if(Mathf.Abs(yDistFromB) > Mathf.Abs(xDistFromB)) magOfMove = yDistFromB;	//We move bigger so we go slower in rotation to make things more natural, not to mention slower
 
 		//Move mag is currently total dist traveled (+ or -);
 		if(magOfMove < 0) magOfMove *= -1; //now magnitude of move
