@@ -258,12 +258,12 @@ public class CannonControls : MonoBehaviour {
                     playerNullFieldScript.StartTumble();
 
                     // Direction index to radians; index 2 gives pi/2, straight up.
-                    float mag = (CurrentDirection) * (Mathf.PI) / 4;    //WE PI THE BIG ONES!!!!!!!!!!!!!!!
+                    float launchAngle = (CurrentDirection) * (Mathf.PI) / 4;    //WE PI THE BIG ONES!!!!!!!!!!!!!!!
                     // The player was made kinematic on entry, so it must be non-kinematic before
                     // the impulse can move it.
                     playerRigidbody2D.isKinematic = false;
 
-                    playerRigidbody2D.AddForce(new Vector2(LaunchPower * Mathf.Cos(mag), LaunchPower * Mathf.Sin(mag)), ForceMode2D.Impulse);
+                    playerRigidbody2D.AddForce(new Vector2(LaunchPower * Mathf.Cos(launchAngle), LaunchPower * Mathf.Sin(launchAngle)), ForceMode2D.Impulse);
                     myAudioS.clip = CannonFireSFX;
                     myAudioS.Play();
 
@@ -402,7 +402,7 @@ public class CannonControls : MonoBehaviour {
 	                playerTransform.position = //Places Vasc in the cannon until they shoot
                     new Vector3(myTransform.position.x, myTransform.position.y, playerTransform.position.z);
                     playerSprite.color = playerOccupiedColor;
-                    playerSpriteTransform.localPosition = new Vector3(0, 0, 0); ;
+                    playerSpriteTransform.localPosition = new Vector3(0, 0, 0);
                     playerSpriteTransform.localRotation = transform.rotation;
                     playerSpriteTransform.Rotate(0, 0, -90);
                     // Sprite offset and -90 turn are tuned to this cannon sprite and must match
