@@ -11,7 +11,7 @@ public class GhostToggleSwitchScript : MonoBehaviour {
 	/// <summary>
 	/// Alpha uses ghostedAlpha, so both colours are partly transparent.
 	/// </summary>
-	private const float adjustedBlack = (float)75/(float)255;
+	private const float adjustedBlack = 75f/255f;
 	private Color black = new Color (adjustedBlack, adjustedBlack, adjustedBlack, ghostedAlpha);
 	private Color white = new Color (0.9f, 0.9f, 0.9f, ghostedAlpha);
 	private bool blackIsOn = true;

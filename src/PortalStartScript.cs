@@ -5,7 +5,7 @@ public class PortalStartScript : MonoBehaviour
     const float shrinkTimeSeconds = 2f;
     
     private SpriteRenderer portalSprite;
-    private float shrinkTimeLeft = PortalStartScript.shrinkTimeSeconds;
+    private float shrinkTimeLeft = shrinkTimeSeconds;
 
     private float shrinkStartDelay = 0.8f;
 
